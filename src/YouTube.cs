@@ -6,10 +6,15 @@ using UnityEngine;
 public static class YouTube {
 
   /// <summary>
+  /// The address of the video-info service that DoPlayVideo asks.
+  /// </summary>
+  public static string ServiceUrl = "https://www.youtube.com";
+
+  /// <summary>
   /// Coroutine: yielding the WWW waits until the request finishes before its text is read.
   /// </summary>
   public static IEnumerator DoPlayVideo(string videoId) {
-    var infoUrl = String.Format("https://www.youtube.com/get_video_info?&video_id={0}", videoId);
+    var infoUrl = String.Format("{0}/get_video_info?&video_id={1}", ServiceUrl, videoId);
     var www = new WWW(infoUrl);
     yield return www;
 
