@@ -34,8 +34,9 @@ public class ComponentTests {
     private static Image CreateImage(Sprite english, Sprite japanese) {
         var gameObject = new GameObject();
         var image = gameObject.AddComponent<Image>();
-        gameObject.AddComponent<ImageLocalizer>().SetSerializedField("_spriteEnglish", english);
-        gameObject.GetComponent<ImageLocalizer>().SetSerializedField("_spriteJapanese", japanese);
+        var localizer = gameObject.AddComponent<ImageLocalizer>();
+        localizer.SetSerializedField("_spriteEnglish", english);
+        localizer.SetSerializedField("_spriteJapanese", japanese);
         gameObject.SendMessage("Start");
         return image;
     }
