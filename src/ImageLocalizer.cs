@@ -43,16 +43,16 @@ public class ImageLocalizer : MonoBehaviour {
     }
 
     public void Localize () {
-        // Only the first two characters of the language id are compared, so the id must be at
-        // least two characters long. An id with no matching case leaves the current sprite in
-        // place.
-        switch (Localizer.CurrentLanguageId.Substring(0, 2)) {
+        // Only the first two characters of the language id are compared, after a leading "zh-"
+        // is dropped, so the id must be at least two characters long. An id with no matching
+        // case leaves the current sprite in place.
+        switch (Localizer.CurrentLanguageId.Replace("zh-", "").Substring(0, 2)) {
             case "en": _image.sprite = _spriteEnglish; break;
-            case "hk": _image.sprite = _spriteChineseHK; break;
-            case "tw": _image.sprite = _spriteChineseTW; break;
+            case "HK": _image.sprite = _spriteChineseHK; break;
+            case "TW": _image.sprite = _spriteChineseTW; break;
             case "ko": _image.sprite = _spriteKorean; break;
             case "ja": _image.sprite = _spriteJapanese; break;
-            case "ch": _image.sprite = _spriteSimpleChinese; break;
+            case "CH": _image.sprite = _spriteSimpleChinese; break;
         }
 
         // Resizes the RectTransform to the chosen sprite's pixel size, because the sprites may

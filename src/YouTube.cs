@@ -19,6 +19,7 @@ public static class YouTube {
     yield return www;
 
     var response = ParseMap(www.text, '&', '=');
+    www.Dispose();
     if (response.ContainsKey("url_encoded_fmt_stream_map")) {
       var streamList = response["url_encoded_fmt_stream_map"].Split(',');
       foreach (var stream in streamList) {

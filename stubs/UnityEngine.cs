@@ -192,7 +192,7 @@ public static class Application {
 }
 
 /// <summary>A real HTTP GET, started at once; text waits for its body.</summary>
-public class WWW {
+public class WWW : IDisposable {
     private static readonly HttpClient Client = new HttpClient();
     private readonly Task<string> _body;
 
@@ -201,6 +201,8 @@ public class WWW {
     }
 
     public string text => _body.Result;
+
+    public void Dispose() => _body.Dispose();
 
     public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s);
 }

@@ -65,6 +65,9 @@ public class ComponentTests {
         Assert.Equal(new Vector2(40, 40), image.size);
         Localizer.SetLanguage("de-DE");
         Assert.Same(japanese, image.sprite);
+        image.GetComponent<ImageLocalizer>().SetSerializedField("_spriteChineseHK", english);
+        Localizer.SetLanguage("zh-HK");
+        Assert.Same(english, image.sprite);
     }
 
     [Fact]
